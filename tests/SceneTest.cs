@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test loads the example's scene in a data folder of its own and unloads it at the end; an
+/// exception in any script's message fails the test.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string folder = Path.Combine(Path.GetTempPath(), "darts-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter console = Console.Out;
+    protected readonly StringWriter log = new StringWriter();
+
+    protected static readonly string[] Codes = Enumerable.Range(1, 20)
+        .SelectMany(n => new[] { n.ToString(), "D" + n, "T" + n }).Concat(new[] { "SBull", "Bull" }).ToArray();
+
+    protected SceneTest()
+    {
+        Host.Exceptions.Clear();
+        Console.SetOut(log);
+        Example.Load(folder);
+    }
+
+    public void Dispose()
+    {
+        Host.Unload();
+        Console.SetOut(console);
+        Directory.Delete(folder, true);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    protected void Restart()
+    {
+        Host.Unload();
+        Example.Load(folder);
+    }
+
+    protected static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+            Example.Do(line);
+    }
+
+    /// <summary>
+    /// Throws at a section and waits for the answer's animation to end.
+    /// </summary>
+    protected static void Throw(string code)
+    {
+        Do("tap " + code, "wait 1");
+    }
+
+    protected static T Get<T>(string path) where T : Component
+    {
+        return Example.Find(path).GetComponent<T>();
+    }
+
+    protected static string Text(string path)
+    {
+        return Get<Text>(path).text;
+    }
+
+    protected static bool Active(string path)
+    {
+        return Example.Find(path).activeInHierarchy;
+    }
+
+    protected static GameManager Game
+    {
+        get { return Get<GameManager>("UI/InGame"); }
+    }
+
+    protected static List<string> Sounds
+    {
+        get { return Get<AudioSource>("Managers").played.Select(c => c.name).ToList(); }
+    }
+
+    /// <summary>
+    /// Every finish for key in the table of that many darts, as section codes.
+    /// </summary>
+    protected static string[][] Finishes(int darts, int key)
+    {
+        DartsComputer dc = DartsComputer.Instance;
+        IEnumerable<_1Dart> list = darts == 1 ? new[] { dc._1DartDict[key] } : darts == 2 ? dc._2DartsDict[key] : dc._3DartsDict[key];
+        return list.Select(f => f.ToString().Split('+')).ToArray();
+    }
+
+    /// <summary>
+    /// A section that no finish for key has after the darts given.
+    /// </summary>
+    protected static string Wrong(int darts, int key, string[] before)
+    {
+        string[][] all = Finishes(darts, key);
+        return Codes.First(c => !all.Any(f => f.Take(before.Length).SequenceEqual(before) && f[before.Length] == c));
+    }
+}
