@@ -149,7 +149,7 @@ namespace UnityEngine
             pointerPressed = pressed;
         }
 
-        /// <summary>The touches from the next frame on (fingerId = index); none lifts all.</summary>
+        /// <summary>The touches from the next frame on ; none lifts all.</summary>
         public static void SetTouches(params Vector2[] positions)
         {
             touchPositions = (Vector2[])(positions ?? new Vector2[0]).Clone();
@@ -191,7 +191,6 @@ namespace UnityEngine
             var now = new Touch[touchPositions.Length];
             for (int i = 0; i < now.Length; i++)
             {
-                now[i].fingerId = i;
                 now[i].position = touchPositions[i];
                 now[i].deltaPosition = i < old.Length ? touchPositions[i] - old[i].position : new Vector2(0f, 0f);
             }

@@ -373,11 +373,7 @@ namespace UnityEngine
             {
                 return;
             }
-            object result = Invoke(mb, m, null);
-            if (name == "Start" && result is IEnumerator routine)
-            {
-                mb.StartCoroutine(routine); // Start may be a coroutine
-            }
+            Invoke(mb, m, null);
         }
 
         internal static void Send(GameObject go, string methodName, object value)
@@ -761,7 +757,6 @@ namespace UnityEngine
         }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
-        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
@@ -1053,7 +1048,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public Vector2 deltaPosition;
-        public int fingerId;
     }
 
     /// <summary>At its transform's position looking along +z; its rotation is ignored.</summary>
@@ -1287,15 +1281,8 @@ namespace UnityEngine
     /// <summary>A device: it only remembers what it played.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-
         /// <summary>Host side: every clip played, in order.</summary>
         public List<AudioClip> played = new List<AudioClip>();
-
-        public void Play()
-        {
-            played.Add(clip);
-        }
 
         public void PlayOneShot(AudioClip clip)
         {
