@@ -48,7 +48,7 @@ public class BoardTests : SceneTest
     [Fact]
     public void OnlyTheFirstThrowCountsUntilTheDartIsReset()
     {
-        Play(0);
+        Play(2);
         Do("tap 5", "tap D20");
         Assert.Equal(new[] { "5" }, shots);
         Do("wait 1", "tap D20");

@@ -92,11 +92,13 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>
-    /// A section that no finish for key has after the darts given.
+    /// A section that no finish for key has after the darts given, where one in another finish
+    /// has it.
     /// </summary>
     protected static string Wrong(int darts, int key, string[] before)
     {
         string[][] all = Finishes(darts, key);
-        return Codes.First(c => !all.Any(f => f.Take(before.Length).SequenceEqual(before) && f[before.Length] == c));
+        return Codes.OrderBy(c => all.Any(f => f[before.Length] == c) ? 0 : 1)
+            .First(c => !all.Any(f => f.Take(before.Length).SequenceEqual(before) && f[before.Length] == c));
     }
 }
