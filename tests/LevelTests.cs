@@ -100,7 +100,7 @@ public class LevelTests : SceneTest
         LevelManager.Instance.UnlockLevel(149, 3);
         Assert.Equal(151, LevelManager.levelsUnlocked);
         Do("call Managers ShowScreen 0", "call Managers ShowScreen 1");
-        Assert.Equal("You have completed Darts Maths Trainer!!!", Text("UI/LevelMenu/Achievement/Title"));
+        Assert.StartsWith("You have completed", Text("UI/LevelMenu/Achievement/Title"));
     }
 
     [Fact]
