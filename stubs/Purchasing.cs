@@ -78,22 +78,17 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>Store-specific ids of a product; usable in a collection initializer.</summary>
+    /// <summary>Store-specific ids of a product, in a collection initializer. This stand-in is no
+    /// listed store, so it keeps none of them.</summary>
     public class IDs : IEnumerable
     {
-        private readonly List<KeyValuePair<string, string>> ids = new List<KeyValuePair<string, string>>();
-
         public void Add(string id, params string[] stores)
         {
-            foreach (string store in stores)
-            {
-                ids.Add(new KeyValuePair<string, string>(store, id));
-            }
         }
 
         public IEnumerator GetEnumerator()
         {
-            return ids.GetEnumerator();
+            yield break;
         }
     }
 

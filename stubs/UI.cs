@@ -14,11 +14,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         /// <summary>Calls every listener in the order added.</summary>
         public void Invoke()
         {
