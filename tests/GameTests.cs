@@ -16,7 +16,7 @@ public class GameTests : SceneTest
         int key = Game.currQKey;
         Assert.Equal(key.ToString(), panel.ansText.text);
 
-        Throw(Wrong(darts, key, new string[0]));
+        int before = Miss(darts, key);
         Assert.Equal("failure", Sounds.Last());
         Assert.Equal(0, panel.CurrTurn);
         Assert.Equal(key, Game.currQKey);
@@ -29,7 +29,7 @@ public class GameTests : SceneTest
             Assert.Equal(finish[i], panel.qObj[i].txt.text);
         }
         Throw(finish[darts - 1]);
-        Assert.Equal(darts, Sounds.Count(s => s == "success"));
+        Assert.Equal(before + darts, Sounds.Count(s => s == "success"));
         Assert.Equal(0, panel.CurrTurn);
         Assert.All(panel.qObj, q => Assert.Equal(string.Empty, q.txt.text));
         Assert.Equal(Game.currQKey.ToString(), panel.ansText.text);
@@ -60,7 +60,7 @@ public class GameTests : SceneTest
             int darts = test.Is3D ? 3 : 2;
             int key = Game.currQKey;
             if (q == 0)
-                Throw(Wrong(darts, key, new string[0]));
+                Miss(darts, key);
             else
                 foreach (string code in Finishes(darts, key)[0])
                     Throw(code);

@@ -93,12 +93,31 @@ public abstract class SceneTest : IDisposable
 
     /// <summary>
     /// A section that no finish for key has after the darts given, where one in another finish
-    /// has it.
+    /// has it; null where every section is right there.
     /// </summary>
     protected static string Wrong(int darts, int key, string[] before)
     {
         string[][] all = Finishes(darts, key);
         return Codes.OrderBy(c => all.Any(f => f[before.Length] == c) ? 0 : 1)
-            .First(c => !all.Any(f => f.Take(before.Length).SequenceEqual(before) && f[before.Length] == c));
+            .FirstOrDefault(c => !all.Any(f => f.Take(before.Length).SequenceEqual(before) && f[before.Length] == c));
+    }
+
+    /// <summary>
+    /// Throws the key's first finish up to the first dart where a section is wrong, then that
+    /// section; returns how many right darts went before it.
+    /// </summary>
+    protected static int Miss(int darts, int key)
+    {
+        string[] finish = Finishes(darts, key)[0];
+        for (int n = 0; ; n++)
+        {
+            string wrong = Wrong(darts, key, finish.Take(n).ToArray());
+            if (wrong != null)
+            {
+                Throw(wrong);
+                return n;
+            }
+            Throw(finish[n]);
+        }
     }
 }
