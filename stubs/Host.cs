@@ -202,42 +202,13 @@ namespace UnityEngine
             return !mb.destroyed && mb.gameObject.activeInHierarchy;
         }
 
-        /// <summary>Live objects in hierarchy order: roots in creation order, parents before children.</summary>
-        internal static List<GameObject> Hierarchy()
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject root in roots)
-            {
-                AddTree(root.transform, list);
-            }
-            return list;
-        }
-
-        private static void AddTree(Transform t, List<GameObject> list)
-        {
-            list.Add(t.gameObject);
-            foreach (Transform child in t.children)
-            {
-                AddTree(child, list);
-            }
-        }
-
+        /// <summary>Live scripts on objects active in the hierarchy: roots in creation order, parents before children.</summary>
         private static List<MonoBehaviour> ActiveBehaviours()
         {
             var list = new List<MonoBehaviour>();
-            foreach (GameObject go in Hierarchy())
+            foreach (GameObject root in roots)
             {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (!c.destroyed && c is MonoBehaviour mb)
-                    {
-                        list.Add(mb);
-                    }
-                }
+                list.AddRange(Transform.Active<MonoBehaviour>(root.transform));
             }
             return list;
         }

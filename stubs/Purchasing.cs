@@ -46,7 +46,6 @@ namespace UnityEngine.Purchasing
         public string id { get; internal set; }
         /// <summary>The id itself: this stand-in is no listed store.</summary>
         public string storeSpecificId { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     public class Product
@@ -127,7 +126,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            var definition = new ProductDefinition { id = id, storeSpecificId = id, type = type };
+            var definition = new ProductDefinition { id = id, storeSpecificId = id };
             products.Add(new Product { definition = definition });
             return this;
         }

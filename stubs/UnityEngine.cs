@@ -37,18 +37,11 @@ namespace UnityEngine
         /// <summary>First component of type T on a live object active in the hierarchy, in hierarchy order.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Host.Hierarchy())
+            foreach (GameObject root in Host.Roots)
             {
-                if (!go.activeInHierarchy)
+                foreach (T found in Transform.Active<T>(root.transform))
                 {
-                    continue;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (!c.destroyed && c is T found)
-                    {
-                        return found;
-                    }
+                    return found;
                 }
             }
             return null;
@@ -468,24 +461,26 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Awake (once) and OnEnable to the object and its active descendants, parents first.</summary>
-        internal static void Activate(GameObject go)
+        /// <summary>Calls act on every script of the object and its descendants, parents first.</summary>
+        private static void EachScript(GameObject go, Action<MonoBehaviour> act)
         {
-            if (Host.loading || !go.activeInHierarchy)
-            {
-                return;
-            }
             foreach (Component c in go.components.ToArray())
             {
                 if (c is MonoBehaviour mb)
                 {
-                    Wake(mb);
+                    act(mb);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                Activate(child.gameObject);
+                EachScript(child.gameObject, act);
             }
+        }
+
+        /// <summary>Awake (once) and OnEnable to the object and its active descendants, parents first.</summary>
+        internal static void Activate(GameObject go)
+        {
+            EachScript(go, Wake);
         }
 
         /// <summary>Awake (once) then OnEnable, if its object is active and no scene is loading.</summary>
@@ -511,17 +506,7 @@ namespace UnityEngine
         /// <summary>OnDisable to every enabled script of the object and its descendants, parents first.</summary>
         internal static void Deactivate(GameObject go)
         {
-            foreach (Component c in go.components.ToArray())
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    Disable(mb);
-                }
-            }
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                Deactivate(child.gameObject);
-            }
+            EachScript(go, Disable);
         }
 
         internal static void Disable(MonoBehaviour mb)
@@ -674,27 +659,29 @@ namespace UnityEngine
         /// <summary>Components of type T on this object and its descendants that are active in the hierarchy, depth first.</summary>
         public T[] GetComponentsInChildren<T>()
         {
-            var list = new List<T>();
-            Collect(this, list);
-            return list.ToArray();
+            return new List<T>(Active<T>(this)).ToArray();
         }
 
-        private static void Collect<T>(Transform t, List<T> list)
+        /// <summary>Live components of type T on t and its descendants that are active in the hierarchy, depth first.</summary>
+        internal static IEnumerable<T> Active<T>(Transform t)
         {
             if (!t.gameObject.activeInHierarchy)
             {
-                return;
+                yield break;
             }
             foreach (Component c in t.gameObject.components)
             {
                 if (!c.destroyed && c is T found)
                 {
-                    list.Add(found);
+                    yield return found;
                 }
             }
             foreach (Transform child in t.children)
             {
-                Collect(child, list);
+                foreach (T found in Active<T>(child))
+                {
+                    yield return found;
+                }
             }
         }
     }
