@@ -68,7 +68,7 @@ public class BoardCanvas : MonoBehaviour
             firstPressPos = Input.mousePosition;
             targetCircle.gameObject.SetActive(UIManager.Instance.ThrowMode == 1);
             // Mode 2 throws on press, aiming at depth 5. The early return leaves the dart where it
-            // was.
+            // was, and holding or releasing does not move or throw it again.
             if (UIManager.Instance.ThrowMode == 2)
             {
                 if (gameStarted)
@@ -78,13 +78,13 @@ public class BoardCanvas : MonoBehaviour
             dartObj.rb.position = curPosition;
         }
 
-        if (Input.GetMouseButton(0))
+        if (Input.GetMouseButton(0) && UIManager.Instance.ThrowMode != 2)
         {
             rotXAxis = true;
             targetCircle.gameObject.SetActive(UIManager.Instance.ThrowMode == 1);
             dartObj.rb.position = curPosition;
         }
-        if (Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0) && UIManager.Instance.ThrowMode != 2)
         {
             if (UIManager.Instance.ThrowMode == 1)
             {

@@ -28,8 +28,9 @@ public class LevelManager : MonoBehaviour
     {
         // The levels list must be filled before LoadData, which indexes it in step with levelData.
         SetReferences();  
-        // Only on first launch: default data is written first, so LoadData finds a file.
-        if (!PlayerPrefs.HasKey("Level"))
+        // On first launch, or when the file is gone: default data is written first, so LoadData
+        // finds a file.
+        if (!PlayerPrefs.HasKey("Level") || !File.Exists(fileLoc))
         {
             PlayerPrefs.SetInt("Level", 1);
             PlayerPrefs.Save();
@@ -58,7 +59,7 @@ public class LevelManager : MonoBehaviour
         achObj.SetActive(false);
         // A title is shown after every 20 cleared levels. For example, levelsUnlocked 21 means 20
         // are cleared, so the title for 20 is shown. The last title is at 120.
-        if(levelsUnlocked > 1 && levelsUnlocked < 121 && (levelsUnlocked-1) % 20 == 0)
+        if(levelsUnlocked > 1 && levelsUnlocked <= 121 && (levelsUnlocked-1) % 20 == 0)
         {
             titleTextAchDialog.text = string.Format("You are Now {0}", LevelGenerator.GetTitle(levelsUnlocked - 1));
             achObj.gameObject.SetActive(true);            
@@ -184,7 +185,7 @@ public class LevelManager : MonoBehaviour
         {
             BinaryFormatter bFormatter = new BinaryFormatter();
             bFormatter.Binder = new SaveDataBinder();
-            FileStream fStream = File.Open(fileLoc, FileMode.Open);
+            using FileStream fStream = File.Open(fileLoc, FileMode.Open);
 
             td = (LevelData[])bFormatter.Deserialize(fStream);
             fStream.Close();

@@ -21,9 +21,9 @@ public class ResultsManager : MonoBehaviour
     private void Awake()
     {
         testItem = parentTestList.GetComponentsInChildren<TestItem>();        
-        // Only on first launch: 20 placeholder results are written, because ShowResults shifts
-        // through indices 0 to 19 and needs the file to hold that many.
-        if (!PlayerPrefs.HasKey("First"))
+        // On first launch, or when the file is gone: 20 placeholder results are written, because
+        // ShowResults shifts through indices 0 to 19 and needs the file to hold that many.
+        if (!PlayerPrefs.HasKey("First") || !File.Exists(fileLoc))
         {
             PlayerPrefs.SetInt("First", 1);
             PlayerPrefs.Save();
@@ -120,7 +120,7 @@ public class ResultsManager : MonoBehaviour
         {
             BinaryFormatter bFormatter = new BinaryFormatter();
             bFormatter.Binder = new SaveDataBinder();
-            FileStream fStream = File.Open(fileLoc, FileMode.Open);
+            using FileStream fStream = File.Open(fileLoc, FileMode.Open);
 
             td = (TestData[])bFormatter.Deserialize(fStream);
             fStream.Close();

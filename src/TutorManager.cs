@@ -86,6 +86,9 @@ public class TutorManager : MonoBehaviour {
     }
 
     public void HitDetected(DartType dT, int dNum) {
+        // Once every target is hit, the end panel shows and further shots are ignored.
+        if (_currTutIndex == tutTarget.Length)
+            return;
         // Doubles and triples are reduced by integer division, e.g. a Double reported as 40
         // becomes 20.
         int targetPoint = dNum;

@@ -106,7 +106,17 @@ public class BoardTests : SceneTest
         }
         Assert.Equal("Yes! Now Hit Next !", Text("UI/Tutorial/Info"));
         Assert.True(Active("UI/Tutorial/EndPanel"));
+        Get<TutorManager>("UI/Tutorial").HitDetected(DartType.Single, 7);
+        Assert.True(Active("UI/Tutorial/EndPanel"));
         Assert.Equal(6, Sounds.Count(s => s == "success"));
+    }
+
+    [Fact]
+    public void APressThrowIsNotThrownAgainOnRelease()
+    {
+        Do("call Managers SetThrowMode 2", "call Managers ShowScreen 3", "tap 20");
+        Assert.Equal(new[] { "success" }, Sounds);
+        Assert.Equal(180f, Example.Find("Board/Sections").transform.eulerAngles.z, 2);
     }
 
     [Fact]

@@ -100,6 +100,9 @@ public class GameTests : SceneTest
     public void ResultsKeepTheTwentyNewestFirst()
     {
         Do("call Managers ShowScreen 2");
+        File.Delete(Path.Combine(folder, "playerData.dat"));
+        Restart();
+        Do("call Managers ShowScreen 2");
         ResultsManager results = Get<ResultsManager>("UI/TestResult");
         for (int i = 0; i < 21; i++)
             results.ShowResults(new TestData("test" + i, "00:01", new TestDetail[20], i));

@@ -39,6 +39,12 @@ public class LevelTests : SceneTest
         Assert.Equal("You are Now Dork", Text("UI/LevelMenu/Achievement/Title"));
         Do("call UI/LevelMenu/Achievement SetActive false");
         Assert.False(Active("UI/LevelMenu/Achievement"));
+
+        File.Delete(Path.Combine(folder, "playerLevelData.dat"));
+        Restart();
+        Do("call Managers ShowScreen 1");
+        Assert.True(Unlocked(1));
+        Assert.False(Unlocked(2));
     }
 
     [Fact]
