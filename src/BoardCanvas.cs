@@ -135,8 +135,7 @@ public class BoardCanvas : MonoBehaviour
     }
     public void Reset()
     {
-        // Uses the same z as lastZ.
-        targetCircle.transform.position = new Vector3(0, 0, 4.98f);
+        targetCircle.transform.position = new Vector3(0, 0, lastZ);
         targetCircle.gameObject.SetActive(false);
         dartObj.Reset();
     }

@@ -95,7 +95,7 @@ public class LevelManager : MonoBehaviour
 
     public void LoadLevel(int id)
     {
-        UIManager.Instance.ShowScreen(5);
+        UIManager.Instance.ShowScreen(UIManager.Screens.InGame);
         GameManager.Instance.LoadLevel(id);        
     }
 

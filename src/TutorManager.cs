@@ -69,7 +69,7 @@ public class TutorManager : MonoBehaviour {
         // Skips positioning once every target is done, when LoadNextTut calls this with false.
         if (_currTutIndex < tutTarget.Length) {
             swipeUpPos = bCanvas.GetTargetPos(new Dart(DartType.Single, tutTarget[_currTutIndex].hitPoints[1]));
-            swipeUpPos.z = 4.98f;
+            swipeUpPos.z = BoardCanvas.lastZ;
             swipeUp.transform.position = swipeUpPos;
         }
         if (state)
