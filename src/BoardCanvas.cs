@@ -111,7 +111,7 @@ public class BoardCanvas : MonoBehaviour
         // Each call adds another DartChunk to every direct child.
         for (int i = 0; i < dartBoardParent.childCount; i++)
         {
-            var dc = dartBoardParent.GetChild(i).gameObject.AddComponent<DartChunk>();
+            dartBoardParent.GetChild(i).gameObject.AddComponent<DartChunk>();
         }
         chunks = dartBoardParent.GetComponentsInChildren<DartChunk>();
     }

@@ -117,11 +117,9 @@ public class DartsComputer : MonoBehaviour
 
     public int _1Q()
     {
-        int i = 2;
         // Random.Range(1,21) yields 1..20, so this returns a double from 2 to 40; the bull's 50 is
         // never drawn.
-        i *= Random.Range(1, 21);
-        return i;
+        return 2 * Random.Range(1, 21);
     }
 
     public int _2Q()
@@ -485,8 +483,8 @@ public class DartsComputer : MonoBehaviour
             case DartType.Single: typecode = d.value.ToString(); break;
             case DartType.Double: typecode = string.Format("D{0}", (d.value / 2)); break;
             case DartType.Triple: typecode = string.Format("T{0}", (d.value / 3)); break;
-            case DartType.SBull: typecode = string.Format("SBull"); break;
-            case DartType.Bull: typecode = string.Format("Bull"); break;
+            case DartType.SBull: typecode = "SBull"; break;
+            case DartType.Bull: typecode = "Bull"; break;
         }
         return typecode;
     }

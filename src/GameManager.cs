@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour {
         var preMadeKeys = from _dd in DartsComputer.Instance._3DartsDict
                           where _dd.Key >= 80
                           select _dd;
-        currQKey = preMadeKeys.ElementAt((int)(UnityEngine.Random.Range(0, preMadeKeys.Count()) )).Key;
+        currQKey = preMadeKeys.ElementAt(UnityEngine.Random.Range(0, preMadeKeys.Count())).Key;
         _3DMode.ansText.text = currQKey.ToString();
     }
 

@@ -62,12 +62,12 @@ public class LevelManager : MonoBehaviour
         if(levelsUnlocked > 1 && levelsUnlocked <= 121 && (levelsUnlocked-1) % 20 == 0)
         {
             titleTextAchDialog.text = string.Format("You are Now {0}", LevelGenerator.GetTitle(levelsUnlocked - 1));
-            achObj.gameObject.SetActive(true);            
+            achObj.SetActive(true);            
         }
         // Only UnlockLevel sets 151, when index 149 is won.
         if(levelsUnlocked == 151)
         {
-            achObj.gameObject.SetActive(true);
+            achObj.SetActive(true);
             titleTextAchDialog.text = "You have completed Darts Maths Trainer!!!";
         }
     }

@@ -108,11 +108,6 @@ namespace UnityEngine
             get { return trans; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return active; }
