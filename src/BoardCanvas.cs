@@ -24,7 +24,7 @@ public class BoardCanvas : MonoBehaviour
     Vector2 firstPressPos;
     Vector2 currentSwipe;
     Vector3 curPosition;
-    Vector3 curPos1, curPos2;
+    Vector3 aimPos, boardPos;
     const string CURR_DART = "CURRENTDART";
     static int _currDartID;
     /// <summary>
@@ -57,8 +57,8 @@ public class BoardCanvas : MonoBehaviour
         // stays on the drag plane.
         curPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, DefDragZ));
         curPosition.z = DefDragZ;
-        curPos2 = curPosition;
-        curPos2.z = lastZ;
+        boardPos = curPosition;
+        boardPos.z = lastZ;
         rotXAxis = false;
         // The tilt only applies above y = 0. For example, y = 0.5 gives -15 and y = -1 gives 0.
         xRotPos = (curPosition.y > 0) ? -(curPosition.y * 30) : 0;
@@ -89,12 +89,12 @@ public class BoardCanvas : MonoBehaviour
             if (UIManager.Instance.ThrowMode == 1)
             {
                 targetCircle.gameObject.SetActive(false);
-                curPos1 = targetCircle.transform.position;
+                aimPos = targetCircle.transform.position;
                 // Scatters the hit up to 0.25 on each axis around the circle.
-                curPos1.x += UnityEngine.Random.Range(-0.25f, 0.25f);
-                curPos1.y += UnityEngine.Random.Range(-0.25f, 0.25f);
+                aimPos.x += UnityEngine.Random.Range(-0.25f, 0.25f);
+                aimPos.y += UnityEngine.Random.Range(-0.25f, 0.25f);
                 if (gameStarted)
-                    dartObj.SimulateThrow(curPos1,false);
+                    dartObj.SimulateThrow(aimPos,false);
             }
             else
             {

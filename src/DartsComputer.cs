@@ -379,16 +379,16 @@ public class DartsComputer : MonoBehaviour
         }
     }
 
-    public void AddNumberto2DartsDict(_2Darts _3dart, int key)
+    public void AddNumberto2DartsDict(_2Darts _2dart, int key)
     {
         if (_2DartsDict.ContainsKey(key))
         {
-            _2DartsDict[key].Add(_3dart);
+            _2DartsDict[key].Add(_2dart);
         }
         else
         {
             _2DartsDict.Add(key, new List<_2Darts>());
-            _2DartsDict[key].Add(_3dart);
+            _2DartsDict[key].Add(_2dart);
         }
 
         count++;

@@ -125,12 +125,12 @@ public class LevelManager : MonoBehaviour
             }
         }
         // XP is the total of all stars, recomputed from scratch on every load and save.
-        int _totalStale = 0;
+        int _totalStars = 0;
         foreach (var item in levelData)
         {
-            _totalStale += item.starWon;
+            _totalStars += item.starWon;
         }
-        TopUserInfo.Instance.XpWon = _totalStale;
+        TopUserInfo.Instance.XpWon = _totalStars;
     }
 
     /// <summary>
@@ -150,12 +150,12 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void Save()
     {
-        int _totalStale = 0;
+        int _totalStars = 0;
         foreach (var item in levelData)
         {
-            _totalStale += item.starWon;
+            _totalStars += item.starWon;
         }
-        TopUserInfo.Instance.XpWon = _totalStale;
+        TopUserInfo.Instance.XpWon = _totalStars;
         Save(levelData);
     }
 
