@@ -1,10 +1,9 @@
 /// <summary>
-/// Number of darts in a finish. _3DartsDB names the three-dart table, the same one as Three.
+/// Number of darts in a finish.
 /// </summary>
 public enum DartCategory
 {
     One,
     Two,
-    Three,
-    _3DartsDB = Three
+    Three
 }

@@ -146,11 +146,11 @@ public class DartsComputer : MonoBehaviour
 
     #endregion
     /// <summary>
-    /// Any category other than _3DartsDB reads the two-dart table.
+    /// Any category other than Three reads the two-dart table.
     /// </summary>
     public int GetOuterCount(DartCategory cat)
     {
-        return (cat == DartCategory._3DartsDB ? _3DartsDict.Count : _2DartsDict.Count);
+        return (cat == DartCategory.Three ? _3DartsDict.Count : _2DartsDict.Count);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class DartsComputer : MonoBehaviour
     /// </summary>
     public int GetInnerCount(DartCategory cat, int key)
     {
-        return (cat == DartCategory._3DartsDB ? _3DartsDict[key].Count : _2DartsDict[key].Count);
+        return (cat == DartCategory.Three ? _3DartsDict[key].Count : _2DartsDict[key].Count);
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public class DartsComputer : MonoBehaviour
     /// </summary>
     public int GetKey(DartCategory cat, int i)
     {
-        return (cat == DartCategory._3DartsDB ? _3DartsDict.Keys.ElementAt(i) : _2DartsDict.Keys.ElementAt(i));
+        return (cat == DartCategory.Three ? _3DartsDict.Keys.ElementAt(i) : _2DartsDict.Keys.ElementAt(i));
     }
 
     public string GetDart1StringRepr(int i)
@@ -181,7 +181,7 @@ public class DartsComputer : MonoBehaviour
     /// </summary>
     public _1Dart GetValueAtKey(DartCategory cat, int key, int index = 0)
     {
-        return (cat == DartCategory._3DartsDB ? _3DartsDict[key][index] : _2DartsDict[key][index]);
+        return (cat == DartCategory.Three ? _3DartsDict[key][index] : _2DartsDict[key][index]);
     }
 
     public string GetTexRepresentation(int key, _1Dart obj)

@@ -73,7 +73,7 @@ public class MenuTests : SceneTest
         Assert.Equal(Enumerable.Range(1, 20).Select(n => 2 * n).Concat(new[] { 50 }).OrderBy(k => k), dc._1DartDict.Keys.OrderBy(k => k));
         Assert.Equal(Enumerable.Range(3, 108).Except(new[] { 99, 102, 103, 105, 106, 108, 109 }), dc._2DartsDict.Keys.OrderBy(k => k));
         Assert.Equal(Enumerable.Range(4, 167).Except(new[] { 159, 162, 163, 165, 166, 168, 169 }), dc._3DartsDict.Keys.OrderBy(k => k));
-        Assert.Equal("1+1+D1", dc.GetValueAtKey(DartCategory._3DartsDB, 4).ToString());
+        Assert.Equal("1+1+D1", dc.GetValueAtKey(DartCategory.Three, 4).ToString());
         Assert.Equal(dc._3DartsDict.Count, dc.GetOuterCount(DartCategory.Three));
         Assert.Equal(dc._2DartsDict.Count, dc.GetOuterCount(DartCategory.One));
         Assert.Equal(new[] { "D20", "T19", "7", "SBull", "Bull" }, new[] {
